@@ -1,0 +1,43 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// stato in cui il boss crea ondate di nemici
+/// </summary>
+public class SummoningState : BossState
+{
+    public ObjectPool enemyPool;
+    public Transform[] spawnPoints; //punti dai quali fa spawnare i nemici
+    public float interval = 1.0f;
+
+    public override void Enter()
+    {
+        base.Enter();
+        StartCoroutine(Summon()); //avvio le ripetute evocazioni
+    }
+
+    private IEnumerator Summon()
+    {
+        if (boss.GetComponent<ReactiveTarget>().EnemyIsDying()) //se il boss sta morendo non richiamo nemici
+        {
+            yield break;
+        }
+
+        int animIndex = 2;
+        anim.StartAnimation(animIndex); //richiamo l'animazione del boss
+        //attendo che l'animazione termini prima di riportare il boss in stato Idle per iniziare a richiamare i nemici
+        yield return new WaitForSeconds(anim.GetClipDuration());
+        anim.StartAnimation(0);
+
+        for (int i = 0; i < enemyPool.size; i++)
+        {
+            Transform point = spawnPoints[i % spawnPoints.Length]; //con % evito di uscire dall'array
+            GameObject enemy = enemyPool.pull();
+            enemy.gameObject.SetActive(true);
+            enemy.GetComponent<ObjectReturn>().SetPool(enemyPool); //associo il nemico alla pool
+            enemy.transform.position = point.position;
+            yield return new WaitForSeconds(interval);
+        }
+        Exit(); //esco per tornare a combattere
+    }
+}

@@ -1,0 +1,66 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System.Collections;
+
+public partial class SummoningState : BossState //Estado de invocacion
+{
+    [SerializeField] GameObject fakeTeleportObject;
+    [SerializeField] GameObject enemy1, enemy2, enemy3, enemy4;
+    public List<Transform> teleportPoints;
+
+    private GameObject fakeTeleport;
+    private int index;
+    private AuraEffect auraEffect;
+    private PlayerController player;
+    public override void Enter()
+    {
+        base.Enter();
+        player = FindAnyObjectByType<PlayerController>();
+        fakeTeleport = Instantiate(fakeTeleportObject);
+        StartCoroutine(Skill());
+        auraEffect = boss.GetComponent<AuraEffect>();
+        auraEffect.Active(true);
+    }
+
+    IEnumerator Skill()
+    {
+        if (boss.GetComponent<ReactiveTarget>().EnemyIsDying()) { yield break; }
+        int seconds = 2;
+        FakeTeleport(seconds);
+        int bossIndex = (int)AnimationState.skill;
+        anim.StartAnimation(bossIndex);
+        yield return new WaitForSeconds(anim.GetClipDuration());
+        SummonMinions();
+        player.ApplyEffect();
+        gizmosIsActive = true;
+        yield return new WaitForSeconds(8);
+        gizmosIsActive = false;
+        Exit();
+    }
+
+    void FakeTeleport(int seconds)
+    {
+        foreach (Transform point in teleportPoints)
+        {
+            fakeTeleport.transform.position = point.position;
+            fakeTeleport.SetActive(true);
+        }
+        fakeTeleport.SetActive(false);
+    }
+    void SummonMinions()
+    {
+        NextIndex();
+        Transform point1 = teleportPoints[index];
+        enemy1.transform.position = point1.position;
+        enemy1.SetActive(true);
+
+        NextIndex();
+        Transform point2 = teleportPoints[index];
+        enemy2.transform.position = point2.position;
+        enemy2.SetActive(true);
+    }
+    void NextIndex() //Obtiene un indice para los teleports
+    {
+        index = UnityEngine.Random.Range(0, teleportPoints.Count);
+    }
+}
