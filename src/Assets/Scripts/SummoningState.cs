@@ -12,6 +12,7 @@ public partial class SummoningState : BossState //Estado de invocacion
     private int index;
     private AuraEffect auraEffect;
     private PlayerController player;
+    private bool gizmosIsActive;
     public override void Enter()
     {
         base.Enter();
@@ -20,6 +21,7 @@ public partial class SummoningState : BossState //Estado de invocacion
         StartCoroutine(Skill());
         auraEffect = boss.GetComponent<AuraEffect>();
         auraEffect.Active(true);
+        StartCoroutine(Summon()); //avvio le ripetute evocazioni
     }
 
     IEnumerator Skill()
@@ -31,7 +33,7 @@ public partial class SummoningState : BossState //Estado de invocacion
         anim.StartAnimation(bossIndex);
         yield return new WaitForSeconds(anim.GetClipDuration());
         SummonMinions();
-        player.ApplyEffect();
+        player.ReceiveEffect(auraEffect.slowMultiplier);
         gizmosIsActive = true;
         yield return new WaitForSeconds(8);
         gizmosIsActive = false;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class WaitingState : BossState //Estado por defecto 
+public partial class WaitingState : BossState //Estado por defecto 
 {
     public float sprintTargetDistance = 30f;
     public PlayerCharacter target;

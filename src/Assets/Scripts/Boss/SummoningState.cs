@@ -4,17 +4,11 @@ using System.Collections;
 /// <summary>
 /// stato in cui il boss crea ondate di nemici
 /// </summary>
-public class SummoningState : BossState
+public partial class SummoningState : BossState
 {
     public ObjectPool enemyPool;
     public Transform[] spawnPoints; //punti dai quali fa spawnare i nemici
     public float interval = 1.0f;
-
-    public override void Enter()
-    {
-        base.Enter();
-        StartCoroutine(Summon()); //avvio le ripetute evocazioni
-    }
 
     private IEnumerator Summon()
     {

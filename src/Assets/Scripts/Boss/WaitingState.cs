@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// stato in cui il boss attende che il giocatore entri nell'area del boss
 /// </summary>
-public class WaitingState : BossState
+public partial class WaitingState : BossState
 {
     public float areaHeigth = 60;
     public float areaWidth = 20;
