@@ -43,6 +43,7 @@ public class IdleSpawnController : MonoBehaviour
                     GameObject enemy = enemyPool.pull();
                     enemy.transform.position = player.transform.position + spawnPoints[i % spawnPoints.Length]; //creo nemico in base ai punti di spawn
                     enemy.GetComponent<ObjectReturn>().SetPool(enemyPool); //assegno il nemico alla pool
+                    enemy.SetActive(true);
                 }
                 timer = 0;
                 lastPosition = currentPosition;
