@@ -101,7 +101,7 @@ public static class Scenes
         Box(Obj("Decision point 2", 392, 0.5f), 0, 0, 0.5f, 1, true).AddComponent<DecisionPoint>();
         var idle = Pool(Obj("Idle spawner", 0, 0), 2, flying).AddComponent<IdleSpawnController>();
         Add<Door>(Box(Draw(Obj("Door to level 2", 105, 1.5f)), 0, 0, 1, 3, true), "destination", checkpoints[1]);
-        Add<Door>(Box(Draw(Obj("Door to level 3", 415, 1.5f)), 0, 0, 1, 3, true), "destination", checkpoints[2], "nextLevel", 3);
+        Add<Door>(Box(Draw(Obj("Door to level 3", 405, 1.5f)), 0, 0, 1, 3, true), "destination", checkpoints[2], "nextLevel", 3);
 
         // level 3: the boss, its minions and its wave pool
         var minions = new[] { Basic(Obj("Minion 1", 690, 1)), Basic(Obj("Minion 2", 695, 1)) };
