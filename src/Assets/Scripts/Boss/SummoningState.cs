@@ -27,9 +27,9 @@ public partial class SummoningState : BossState
         {
             Transform point = spawnPoints[i % spawnPoints.Length]; //con % evito di uscire dall'array
             GameObject enemy = enemyPool.pull();
+            enemy.transform.position = point.position;
             enemy.gameObject.SetActive(true);
             enemy.GetComponent<ObjectReturn>().SetPool(enemyPool); //associo il nemico alla pool
-            enemy.transform.position = point.position;
             yield return new WaitForSeconds(interval);
         }
         Exit(); //esco per tornare a combattere
