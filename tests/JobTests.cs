@@ -177,13 +177,20 @@ public class JobTests : Play
     {
         Fall();
         Assert.Equal(45, Player.currentHealth);
-        for (int i = 0; i < 9; i++)
+        for (int i = 0; i < 8; i++)
             Fall();
+        var platform = Named("Balancing platform").GetComponent<Rigidbody2D>();
+        WalkTo(-7);
+        Hold(33, A, Space);
+        Hold(60);
+        Assert.True(platform.rotation < -30);
+        Fall();
         Assert.False(Player.GetComponent<PlayerController>().enabled);
         Hold(30);
         Assert.False(Player.gameObject.activeSelf);
         Assert.True(Named("Game over screen").activeSelf);
         Assert.Empty(All<HealthPowerUp>());
+        Assert.Equal(0, platform.rotation);
         Assert.Equal(new Vector3(-5, 0.5f), Named("Block").transform.position);
     }
 
@@ -239,5 +246,142 @@ public class JobTests : Play
         var idle = All<FlyingEnemy>().Where(e => e.transform.position.x < 30).ToList();
         Assert.Equal(2, idle.Count);
         Assert.All(idle, e => Assert.InRange(Mathf.Abs(e.transform.position.x - At.x), 5, 8));
+    }
+
+    [Fact]
+    public void Moving_platform_carries_the_player_standing_on_it()
+    {
+        var platform = Named("Moving platform").transform;
+        WalkTo(11);
+        Until(() => platform.position.x > 17.9f, 400);
+        Until(() => platform.position.x < 17.4f, 100);
+        Hold(30, D, Space);
+        Hold(10, D);
+        Assert.Equal(platform, Player.transform.parent);
+        float player = At.x, under = platform.position.x;
+        Hold(50);
+        Assert.NotEqual(player, At.x);
+        Assert.Equal(At.x - player, platform.position.x - under, 2);
+    }
+
+    [Fact]
+    public void Vertical_platforms_bob_a_quarter_apart_and_falling_ones_drop_once_stood_on()
+    {
+        var vertical = All<VerticalPlatforms>().Select(p => p.transform).ToList();
+        for (int i = 0; i < 20; i++)
+        {
+            Hold(3);
+            float a = vertical[0].position.y - 5, b = vertical[1].position.y - 5;
+            Assert.Equal(4, a * a + b * b, 1);
+        }
+        var falling = All<FallingPlatform>().First(p => p.transform.position.x == 22).transform;
+        WalkTo(19);
+        Hold(20, D, Space);
+        Assert.Equal(4, falling.position.y);
+        Hold(60);
+        Assert.True(falling.position.y < 1);
+    }
+
+    [Fact]
+    public void Balancing_platform_tilts_towards_the_player_but_no_further_than_its_limit()
+    {
+        var platform = Named("Balancing platform").GetComponent<Rigidbody2D>();
+        WalkTo(-7);
+        Hold(30, A, Space);
+        Hold(3, A);
+        Hold(60);
+        Assert.True(At.x > -12);
+        Assert.InRange(platform.rotation, -36, -30);
+    }
+
+    [Fact]
+    public void Platform_chooser_cycles_the_kinds_and_places_one_cleared_at_level_start()
+    {
+        Assert.True(Named("Plank(Clone)").GetComponent<SpriteRenderer>().color.a < 1);
+        Hold(1, Next);
+        Hold(1);
+        Assert.Equal(new Vector3(-20, 4), Named("Long plank(Clone)").transform.position);
+        Hold(1, Previous);
+        Hold(1);
+        Hold(1, Previous);
+        Hold(1, Place);
+        var placed = Named("Long plank(Clone)");
+        Assert.Equal(1, placed.GetComponent<SpriteRenderer>().color.a);
+        Assert.True(placed.GetComponent<BoxCollider2D>().enabled);
+        Fall();
+        Assert.False(placed);
+        Assert.True(Named("Plank(Clone)").GetComponent<SpriteRenderer>().color.a < 1);
+    }
+
+    [Fact]
+    public void Platform_rotator_turns_the_preview_and_places_it_cleared_at_level_start()
+    {
+        var preview = Named("Ramp(Clone)");
+        Assert.Equal(90, preview.transform.rotation.eulerAngles.z, 1);
+        Hold(50, Q);
+        Hold(25, E);
+        Assert.Equal(135, preview.transform.rotation.eulerAngles.z, 1);
+        Hold(1, Return);
+        Assert.Equal(1, preview.GetComponent<SpriteRenderer>().color.a);
+        Assert.True(preview.GetComponent<BoxCollider2D>().enabled);
+        Fall();
+        Assert.False(preview);
+        Assert.Equal(90, Named("Ramp(Clone)").transform.rotation.eulerAngles.z, 1);
+    }
+
+    [Fact]
+    public void Boss_waits_attacks_regenerates_twice_and_its_death_wins_the_game()
+    {
+        Reach(2);
+        Reach(3);
+        var boss = All<SummonerBoss>().Single();
+        float x = boss.transform.position.x;
+        Hold(10);
+        Assert.IsType<WaitingState>(State(boss));
+        Assert.True(boss.transform.position.x < x);
+        Until(() => State(boss) is AttackingState, 600);
+        Until(() => Player.currentHealth < 50, 600, D);
+        Assert.Equal(45, Player.currentHealth);
+        Hold(35);
+        Assert.Equal(19, boss.health);
+        int regenerations = 0;
+        for (int i = 0; i < 2000 && boss.gameObject.activeSelf; i++)
+        {
+            bool regenerating = State(boss) is RegeneratingState;
+            Hold(1, boss.transform.position.x - At.x > 1.5f ? D : i % 15 == 0 && !regenerating ? Hit : KeyCode.None);
+            if (!regenerating && State(boss) is RegeneratingState)
+                regenerations++;
+        }
+        Assert.Equal(2, regenerations);
+        Hold(1);
+        Assert.True(Named("Win screen").activeSelf);
+    }
+
+    [Fact]
+    public void Escape_pauses_and_resumes_the_game()
+    {
+        Hold(1, Escape);
+        Assert.True(Named("Pause screen").activeSelf);
+        Assert.Equal(0, Time.timeScale);
+        Hold(20, D);
+        Assert.Equal(0, At.x);
+        Hold(1, Escape);
+        Assert.False(Named("Pause screen").activeSelf);
+        Hold(20, D);
+        Assert.True(At.x > 1.5f);
+    }
+
+    [Fact]
+    public void Game_over_screen_restarts_a_new_game_at_full_health()
+    {
+        Die();
+        Assert.True(Named("Game over screen").activeSelf);
+        Hold(1, Return);
+        Hold(1);
+        Assert.False(Named("Game over screen").activeSelf);
+        Assert.Equal(50, Player.currentHealth);
+        Assert.True(Player.gameObject.activeSelf);
+        Assert.Single(All<HealthPowerUp>());
+        Assert.Single(All<BasicEnemy>());
     }
 }

@@ -11,7 +11,8 @@ using Object = UnityEngine.Object;
 public abstract class Play
 {
     protected const KeyCode A = KeyCode.A, D = KeyCode.D, S = KeyCode.S, W = KeyCode.W, Space = KeyCode.Space,
-        Return = KeyCode.Return, Escape = KeyCode.Escape, Hit = KeyCode.Mouse0, Dash = KeyCode.Mouse1;
+        Return = KeyCode.Return, Escape = KeyCode.Escape, Hit = KeyCode.Mouse0, Dash = KeyCode.Mouse1, Q = KeyCode.Q, E = KeyCode.E,
+        Next = KeyCode.Alpha1, Previous = KeyCode.Alpha2, Place = KeyCode.Alpha3;
 
     protected Play(int scene = 1)
     {
@@ -60,6 +61,15 @@ public abstract class Play
         Until(() => Player.currentHealth < health, 1000, A);
         Hold(1);
     }
+
+    protected static void Die()
+    {
+        for (int i = 0; i < 10; i++)
+            Fall();
+        Hold(30);
+    }
+
+    protected static BossState State(SummonerBoss boss) => new BossState[] { boss.waiting, boss.attacking, boss.summoning, boss.regenerating }.FirstOrDefault(s => s.enabled);
 
     // clears the level and walks through its door
     protected static void Reach(int level)
