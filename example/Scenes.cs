@@ -12,7 +12,6 @@ public static class Scenes
 
     public static void Register()
     {
-        Host.Layer(0, "Default");
         Host.Layer(Ground, "Ground");
         Host.Layer(Player, "Player");
         Host.Layer(Enemy, "Enemy");

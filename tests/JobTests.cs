@@ -353,6 +353,7 @@ public class JobTests : Play
                 regenerations++;
         }
         Assert.Equal(2, regenerations);
+        Assert.Equal(9, Named("Minion 1").GetComponent<BasicEnemy>().speed);
         Hold(1);
         Assert.True(Named("Win screen").activeSelf);
     }

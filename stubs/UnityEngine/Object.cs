@@ -7,7 +7,7 @@ using System.Reflection;
 namespace UnityEngine
 {
     public enum FindObjectsInactive { Exclude, Include }
-    public enum FindObjectsSortMode { None, InstanceID }
+    public enum FindObjectsSortMode { None }
     public enum Space { World, Self }
 
     [AttributeUsage(AttributeTargets.Field)]
