@@ -44,20 +44,16 @@ namespace UnityEngine
         public override bool Equals(object o) => o is Object other && this == other;
         public override int GetHashCode() => id;
 
-        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
-        {
-            var clone = Instantiate(original);
-            clone.transform.position = position;
-            clone.transform.rotation = rotation;
-            return clone;
-        }
+        public static GameObject Instantiate(GameObject original) => Instantiate(original, original.transform.position, original.transform.rotation);
 
         // copies the object with its children, then points references inside the original at the clone's own parts
-        public static GameObject Instantiate(GameObject original)
+        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
             var map = new Dictionary<Object, Object>();
             var clone = Copy(original, map, null);
             clone.name = original.name + "(Clone)";
+            clone.transform.position = position;
+            clone.transform.rotation = rotation;
             foreach (var pair in map)
             {
                 if (pair.Key is Component from && !(from is Transform))
