@@ -88,7 +88,7 @@ public static class Scenes
         Body(block, RigidbodyType2D.Dynamic).constraints = RigidbodyConstraints2D.FreezeRotation;
         Add<BlockReset>(block);
         Pool(Obj("Power-ups", 0, 0), 2, health, attack).AddComponent<PowerUpManager>().spawnPoints = Points((5, 0.5f), (8, 0.5f));
-        Pool(Obj("Platforms", 0, 0), 4, falling, vertical, vertical).AddComponent<PlatformManager>().spawnPoints = Points((22, 4), (27, 5), (32, 5), (37, 4));
+        Pool(Obj("Platforms", 0, 0), 4, falling, vertical, vertical).AddComponent<PlatformManager>().spawnPoints = Points((22, 4), (27, 5), (32, 5), (-32, 1.5f));
         Add<PlatformChooser>(Obj("Platform chooser", 0, 0), "platformPrefabs", new List<GameObject> { plank, longPlank },
             "spawnPoint", Obj("Chooser spawn", -20, 4).transform);
         Add<PlatformRotator>(Obj("Platform rotator", 0, 0), "platformPrefab", ramp, "spawnPoint", Obj("Rotator spawn", -26, 4).transform);

@@ -77,6 +77,15 @@ public class RuleTests : Play
     }
 
     [Fact]
+    public void Fall_zone_switches_off_a_platform_that_falls_in()
+    {
+        var platform = All<FallingPlatform>().Single(p => p.transform.position.x < 0).gameObject;
+        Until(() => platform.transform.position.y < 1.4f, 1000, A);
+        Until(() => !platform.activeSelf, 200);
+        Assert.Equal(50, Player.currentHealth);
+    }
+
+    [Fact]
     public void Healing_never_goes_above_the_maximum()
     {
         WalkTo(6);
