@@ -203,7 +203,7 @@ namespace UnityEngine
                         Separate(ba, bb, ox < oy ? new Vector2(Math.Sign(d.x) * ox, 0) : new Vector2(0, Math.Sign(d.y) * oy));
                 }
             }
-            foreach (var (a, b) in now.ToList())
+            foreach (var (a, b) in now)
             {
                 if (a.isTrigger || b.isTrigger)
                 {
