@@ -246,6 +246,10 @@ public class JobTests : Play
         var idle = All<FlyingEnemy>().Where(e => e.transform.position.x < 30).ToList();
         Assert.Equal(2, idle.Count);
         Assert.All(idle, e => Assert.InRange(Mathf.Abs(e.transform.position.x - At.x), 5, 8));
+        Hold(250);
+        var second = All<FlyingEnemy>().Where(e => e.transform.position.x < 30).Except(idle).ToList();
+        Assert.Equal(2, second.Count);
+        Assert.All(second, e => Assert.InRange(Mathf.Abs(e.transform.position.x - At.x), 5, 8));
     }
 
     [Fact]

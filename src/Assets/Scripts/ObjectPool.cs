@@ -44,7 +44,9 @@ public class ObjectPool : MonoBehaviour
         }
         else
         {
-            return Instantiate(prefabs[0]);
+            obj = Instantiate(prefabs[0]);
+            obj.SetActive(false); //come quelli della pool, si attiva solo dopo essere stato posizionato
+            return obj;
         }
     }
 }
