@@ -40,9 +40,9 @@ public static class Scenes
         var exploding = Exploding(Host.Prefab("Exploding enemy"));
         var golem = Golem(Host.Prefab("Golem"), bullet);
         var platformEnemy = PlatformWalker(Host.Prefab("Platform enemy"));
-        var health = Box(Host.Prefab("Health power-up"), 0, 0, 1, 1, true);
+        var health = Box(Host.Prefab("Health power-up"), 1, 1, true);
         Add<HealthPowerUp>(Draw(health));
-        var attack = Box(Host.Prefab("Attack power-up"), 0, 0, 1, 1, true);
+        var attack = Box(Host.Prefab("Attack power-up"), 1, 1, true);
         Add<AttackPowerUp>(Draw(attack), "attackIncrease", 5f);
         var falling = Platform(Host.Prefab("Falling platform"), 3, RigidbodyType2D.Static);
         Add<FallingPlatform>(falling);
@@ -60,12 +60,12 @@ public static class Scenes
             float left = level * 300 - 30;
             Platform(Obj("Ground " + (level + 1), left + 70, -0.5f), 140, null).GetComponent<BoxCollider2D>().size.y = 1;
             checkpoints[level] = Obj("Checkpoint " + (level + 1), left + 30 + (level == 0 ? 0 : 10), 1).transform;
-            Add<FallZone>(Box(Obj("Fall zone " + (level + 1), left + 70, -15), 0, 0, 300, 4, true),
+            Add<FallZone>(Box(Obj("Fall zone " + (level + 1), left + 70, -15), 300, 4, true),
                 "fallingDamage", 5f, "checkPoint", checkpoints[level], "levelNumber", level + 1);
         }
 
         var player = Obj("Player", 0, 1, "Player", Player);
-        Box(player, 0, 0, 1, 2, false);
+        Box(player, 1, 2, false);
         Body(player, RigidbodyType2D.Dynamic).constraints = RigidbodyConstraints2D.FreezeRotation;
         var sprite = Draw(player).GetComponent<SpriteRenderer>();
         var animator = player.AddComponent<Animator>();
@@ -84,7 +84,7 @@ public static class Scenes
         var balancing = Platform(Obj("Balancing platform", -12, 2.5f), 6, RigidbodyType2D.Dynamic);
         balancing.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezePosition;
         Add<BalancingPlatform>(balancing);
-        var block = Box(Draw(Obj("Block", -5, 0.5f, "Untagged", Ground)), 0, 0, 1, 1, false);
+        var block = Box(Draw(Obj("Block", -5, 0.5f, "Untagged", Ground)), 1, 1, false);
         Body(block, RigidbodyType2D.Dynamic).constraints = RigidbodyConstraints2D.FreezeRotation;
         Add<BlockReset>(block);
         Pool(Obj("Power-ups", 0, 0), 2, health, attack).AddComponent<PowerUpManager>().spawnPoints = Points((5, 0.5f), (8, 0.5f));
@@ -96,16 +96,16 @@ public static class Scenes
         // the enemies of levels 1 and 2, and idle spawning
         Spawner(1, new[] { basic, flying, exploding }, (60, 1), (75, 6), (90, 0.5f));
         Spawner(2, new[] { golem, platformEnemy }, (350, 1.5f), (385, 0.5f));
-        Box(Obj("Decision point 1", 380, 0.5f), 0, 0, 0.5f, 1, true).AddComponent<DecisionPoint>();
-        Box(Obj("Decision point 2", 392, 0.5f), 0, 0, 0.5f, 1, true).AddComponent<DecisionPoint>();
+        Box(Obj("Decision point 1", 380, 0.5f), 0.5f, 1, true).AddComponent<DecisionPoint>();
+        Box(Obj("Decision point 2", 392, 0.5f), 0.5f, 1, true).AddComponent<DecisionPoint>();
         var idle = Pool(Obj("Idle spawner", 0, 0), 2, flying).AddComponent<IdleSpawnController>();
-        Add<Door>(Box(Draw(Obj("Door to level 2", 105, 1.5f)), 0, 0, 1, 3, true), "destination", checkpoints[1]);
-        Add<Door>(Box(Draw(Obj("Door to level 3", 405, 1.5f)), 0, 0, 1, 3, true), "destination", checkpoints[2], "nextLevel", 3);
+        Add<Door>(Box(Draw(Obj("Door to level 2", 105, 1.5f)), 1, 3, true), "destination", checkpoints[1]);
+        Add<Door>(Box(Draw(Obj("Door to level 3", 405, 1.5f)), 1, 3, true), "destination", checkpoints[2], "nextLevel", 3);
 
         // level 3: the boss, its minions and its wave pool
         var minions = new[] { Basic(Obj("Minion 1", 690, 1)), Basic(Obj("Minion 2", 695, 1)) };
         var waves = Pool(Obj("Wave pool", 0, 0), 3, basic, exploding).GetComponent<ObjectPool>();
-        var boss = Box(Obj("Summoner", 680, 3, "Untagged", Enemy), 0, 0, 2, 3, true);
+        var boss = Box(Obj("Summoner", 680, 3, "Untagged", Enemy), 2, 3, true);
         boss.AddComponent<AuraEffect>().enabled = false;
         var summoner = Add<SummonerBoss>(boss, "health", 20f, "damage", 5f);
         Animated(boss, 4, 4, 4, 4);
@@ -139,7 +139,7 @@ public static class Scenes
     static GameObject EnemyBody(GameObject go, float w, float h, RigidbodyType2D type)
     {
         go.layer = Enemy;
-        Box(go, 0, 0, w, h, false);
+        Box(go, w, h, false);
         Body(go, type).constraints = RigidbodyConstraints2D.FreezeRotation;
         return go;
     }
@@ -190,7 +190,7 @@ public static class Scenes
 
     static GameObject Projectile(GameObject go)
     {
-        Box(Draw(go), 0, 0, 0.5f, 0.5f, true);
+        Box(Draw(go), 0.5f, 0.5f, true);
         Body(go, RigidbodyType2D.Kinematic);
         go.AddComponent<ObjectReturn>();
         Add<Bullet>(go, "speed", 8f);
@@ -214,7 +214,7 @@ public static class Scenes
     {
         go.layer = Ground;
         go.tag = type == null ? "Untagged" : "Platform";
-        Box(Draw(go), 0, 0, width, 0.5f, false);
+        Box(Draw(go), width, 0.5f, false);
         if (type != null)
             Body(go, type.Value);
         return go;
@@ -271,10 +271,9 @@ public static class Scenes
         return go;
     }
 
-    static GameObject Box(GameObject go, float x, float y, float w, float h, bool trigger)
+    static GameObject Box(GameObject go, float w, float h, bool trigger)
     {
         var box = go.AddComponent<BoxCollider2D>();
-        box.offset = new Vector2(x, y);
         box.size = new Vector2(w, h);
         box.isTrigger = trigger;
         return go;

@@ -108,7 +108,6 @@ namespace UnityEngine
     public abstract class Collider2D : Behaviour
     {
         public bool isTrigger;
-        public Vector2 offset;
 
         internal Rigidbody2D body
         {
@@ -122,7 +121,7 @@ namespace UnityEngine
         internal abstract Vector2 Size { get; }
         internal abstract float Inertia(float mass);
 
-        internal Vector2 Center => transform.TransformPoint(offset);
+        internal Vector2 Center => transform.position;
 
         // half extents of the bounds of the turned shape
         internal Vector2 Half
