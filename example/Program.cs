@@ -29,6 +29,9 @@ public static class Program
         }
     }
 
+    // the boss's state that is switched on
+    public static BossState State(SummonerBoss boss) => new BossState[] { boss.waiting, boss.attacking, boss.summoning, boss.regenerating }.FirstOrDefault(s => s.enabled);
+
     // every active sprite and UI element, with what a player reads off it
     static void Print()
     {
@@ -52,7 +55,7 @@ public static class Program
             if (go.GetComponent<UnityEngine.UI.Image>() is UnityEngine.UI.Image image && image.fillAmount < 1)
                 text += $" fill {image.fillAmount:0.00}";
             if (go.GetComponent<SummonerBoss>() is SummonerBoss boss)
-                text += " state " + new BossState[] { boss.waiting, boss.attacking, boss.summoning, boss.regenerating }.FirstOrDefault(s => s.enabled)?.GetType().Name;
+                text += " state " + State(boss)?.GetType().Name;
             Console.WriteLine(text);
         }
     }

@@ -69,7 +69,7 @@ public abstract class Play
         Hold(30);
     }
 
-    protected static BossState State(SummonerBoss boss) => new BossState[] { boss.waiting, boss.attacking, boss.summoning, boss.regenerating }.FirstOrDefault(s => s.enabled);
+    protected static BossState State(SummonerBoss boss) => Program.State(boss);
 
     // clears the level and walks through its door
     protected static void Reach(int level)
