@@ -129,6 +129,7 @@ public static class Scenes
         var win = Ui("Win screen", 0, 0);
         foreach (var screen in new[] { gameOver, win })
             Choices(screen.transform, ("Restart", ui.Restart), ("Main menu", ui.MainMenu), ("Quit", ui.Quit));
+        Choices(pause.transform, ("Resume", () => ui.PauseGame(false)), ("Main menu", ui.MainMenu), ("Quit", ui.Quit));
         Host.Set(ui, "gameOverScreen", gameOver);
         Host.Set(ui, "pauseScreen", pause);
         Add<GameModel>(new GameObject("Game model"), "idleSpawner", idle, "startPosition", checkpoints[0],

@@ -38,22 +38,28 @@ public class JobTests : Play
         Assert.True(Player.GetComponent<SpriteRenderer>().flipX);
         Assert.True(Player.GetComponent<Animator>().GetBool("isRunning"));
         Assert.InRange(At.x, 3.8f, 4.2f);
+        Hold(5);
+        Assert.True(Player.GetComponent<SpriteRenderer>().flipX);
     }
 
     [Fact]
     public void Jump_rises_holding_space_and_jumps_again_in_the_air()
     {
-        float top = 0;
+        float top = 0, rise = 0;
         for (int i = 0; i < 30; i++)
         {
             Hold(1, Space);
             top = System.Math.Max(top, At.y);
+            rise = i == 4 ? At.y : rise;
         }
         Assert.InRange(top, 5.5f, 6.2f);
         Hold(1);
         float before = At.y;
         Hold(8, Space);
         Assert.True(At.y > before + 0.5f);
+        Hold(100);
+        Hold(5, Space);
+        Assert.Equal(rise, At.y, 2);
     }
 
     [Fact]
@@ -342,8 +348,11 @@ public class JobTests : Play
         float x = boss.transform.position.x;
         Hold(10);
         Assert.IsType<WaitingState>(State(boss));
-        Assert.True(boss.transform.position.x < x);
+        Assert.Equal(x - boss.speed * 0.2f, boss.transform.position.x, 1);
         Until(() => State(boss) is AttackingState, 600);
+        x = boss.transform.position.x;
+        Hold(10);
+        Assert.Equal(x - boss.speed * 0.2f, boss.transform.position.x, 1);
         Until(() => Player.currentHealth < 50, 600, D);
         Assert.Equal(45, Player.currentHealth);
         Hold(35);
@@ -373,6 +382,15 @@ public class JobTests : Play
         Hold(1, Escape);
         Assert.False(Named("Pause screen").activeSelf);
         Hold(20, D);
+        Assert.True(At.x > 1.5f);
+        Hold(1, Escape);
+        Hold(1, S);
+        Hold(1, Return);
+        Hold(1);
+        Hold(1, Return);
+        Hold(1);
+        Hold(20, D);
+        Assert.Equal(1, Host.scene);
         Assert.True(At.x > 1.5f);
     }
 

@@ -86,6 +86,17 @@ public class RuleTests : Play
     }
 
     [Fact]
+    public void Golem_stopping_its_aura_lifts_its_effects()
+    {
+        Reach(2);
+        var golem = All<GolemEnemy>().Single();
+        Until(() => golem.damage == 4, 1000, D);
+        Hold(1, A, Dash);
+        Until(() => !golem.GetComponent<AuraEffect>().enabled, 100, A);
+        Assert.Equal(2, golem.damage);
+    }
+
+    [Fact]
     public void Healing_never_goes_above_the_maximum()
     {
         WalkTo(6);
@@ -149,6 +160,8 @@ public class RuleTests : Play
         var boss = All<SummonerBoss>().Single();
         Until(() => State(boss) is SummoningState, 1100);
         Hold(40);
+        Assert.Equal(650, Named("Fake teleport(Clone)").transform.position.x);
+        Assert.True(Named("Fake teleport(Clone)").activeSelf);
         Assert.True(Named("Minion 1").activeSelf && Named("Minion 2").activeSelf);
         Assert.True(boss.GetComponent<AuraEffect>().enabled);
         Assert.Equal(2.5f, Player.GetComponent<PlayerController>().speed);

@@ -21,7 +21,7 @@ public class AttackingState : BossState //estado de acometida
         if (distance > stopDistance) // El jefe se acerca al jugador
         {
             Vector3 direction = (player.transform.position - boss.transform.position).normalized;
-            boss.transform.position += direction * boss.speed * Time.deltaTime;
+            boss.transform.position += direction * boss.speed * 0.01f;
             boss.FlipRenderer(direction, boss.GetSpriteRenderer());
         }
         if (distance < attackDistance && !isAttacking)

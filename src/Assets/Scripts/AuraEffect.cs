@@ -84,6 +84,11 @@ public class AuraEffect : MonoBehaviour
         else
         {
             enabled = false;
+            foreach (var obj in auraZone)
+            {
+                RemoveEffectsFrom(obj);
+            }
+            auraZone.Clear();
         }
     }
 }

@@ -28,7 +28,7 @@ public partial class SummoningState : BossState //Estado de invocacion
     {
         if (boss.GetComponent<ReactiveTarget>().EnemyIsDying()) { yield break; }
         int seconds = 2;
-        FakeTeleport(seconds);
+        StartCoroutine(FakeTeleport(seconds));
         int bossIndex = (int)AnimationState.skill;
         anim.StartAnimation(bossIndex);
         yield return new WaitForSeconds(anim.GetClipDuration());
@@ -40,14 +40,19 @@ public partial class SummoningState : BossState //Estado de invocacion
         Exit();
     }
 
-    void FakeTeleport(int seconds)
+    IEnumerator FakeTeleport(int seconds)
     {
         foreach (Transform point in teleportPoints)
         {
             fakeTeleport.transform.position = point.position;
             fakeTeleport.SetActive(true);
+            yield return new WaitForSeconds(seconds);
         }
         fakeTeleport.SetActive(false);
+    }
+    private void OnDisable() //El señuelo se esconde si el estado termina antes
+    {
+        if (fakeTeleport != null) { fakeTeleport.SetActive(false); }
     }
     void SummonMinions()
     {

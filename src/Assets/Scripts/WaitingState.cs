@@ -22,7 +22,7 @@ public partial class WaitingState : BossState //Estado por defecto
         if (distance > sprintTargetDistance)
         {
             Vector3 direction = (target.transform.position - transform.position).normalized; // Obtiene la direccion de la posicion del player, normalizado para que sea ~1
-            boss.transform.position += direction * boss.speed * Time.deltaTime; // Le suma la direccion multiplicado por la velocidad y el retirario de tiempo entre ciclo  para que se mueva de forma fluida
+            boss.transform.position += direction * boss.speed * 0.01f; // Le suma la direccion multiplicado por la velocidad y el retirario de tiempo entre ciclo  para que se mueva de forma fluida
         }
     }
 }

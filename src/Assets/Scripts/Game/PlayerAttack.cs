@@ -99,6 +99,8 @@ public class PlayerAttack : MonoBehaviour
 
         animator.SetBool("isDoingCombo", true);
 
+        yield return null; // the animator enters the combo state on its next update
+
         AnimatorClipInfo[] anim = animator.GetCurrentAnimatorClipInfo(0);
 
         yield return new WaitForSeconds(anim[0].clip.length * .75f);

@@ -77,6 +77,8 @@ public class PlayerCharacter : MonoBehaviour
 
         gameObject.GetComponent<PlayerAttack>().enabled = false;
 
+        yield return null; // the animator enters the death state on its next update
+
         AnimatorClipInfo[] anim = animator.GetCurrentAnimatorClipInfo(0);
 
         yield return new WaitForSeconds(anim[0].clip.length);

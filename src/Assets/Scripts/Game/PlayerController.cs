@@ -99,6 +99,7 @@ public class PlayerController : MonoBehaviour, AuraReceiver
 
         if (jumpBufferCounter >= 0 && coyoteCounter >= 0 && !isDashing)
         {
+            body.gravityScale = gravityMagnitude; // rising gravity again
             jumpForce = Mathf.Sqrt(jumpHeight * (Physics2D.gravity.y * body.gravityScale) * -2) * body.mass;
 
             body.AddForce(Vector2.up * jumpForce, ForceMode2D.Impulse);
@@ -118,6 +119,7 @@ public class PlayerController : MonoBehaviour, AuraReceiver
         {
             nJump = 0;
 
+            body.gravityScale = gravityMagnitude; // rising gravity again
             body.linearVelocity = new Vector2(body.linearVelocity.x, standardJumpForce);
 
             animator.SetBool("isFalling", false);
@@ -253,7 +255,7 @@ public class PlayerController : MonoBehaviour, AuraReceiver
     [SerializeField]
     private SpriteRenderer sprite;
 
-    public bool isFacingRight { get; private set; }
+    public bool isFacingRight { get; private set; } = true; // the sprite starts unflipped
 
     private void Flip(float direction)
     {
@@ -262,7 +264,7 @@ public class PlayerController : MonoBehaviour, AuraReceiver
             sprite.flipX = true;
             isFacingRight = false;
         }
-        else
+        else if (direction > 0)
         {
             sprite.flipX = false;
             isFacingRight = true;

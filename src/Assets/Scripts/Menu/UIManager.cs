@@ -35,6 +35,7 @@ public class UIManager : MonoBehaviour
     
     public void MainMenu()
     {
+        Time.timeScale = 1;
         SceneManager.LoadScene(0);
     }    
     
