@@ -50,7 +50,8 @@ public class JobTests : Play
         {
             Hold(1, Space);
             top = System.Math.Max(top, At.y);
-            rise = i == 4 ? At.y : rise;
+            if (i == 4)
+                rise = At.y;
         }
         Assert.InRange(top, 5.5f, 6.2f);
         Hold(1);
