@@ -35,13 +35,11 @@ public class AttackingState : BossState //estado de acometida
     {
         if (boss.GetComponent<ReactiveTarget>().EnemyIsDying()) { yield break; }
         BossAttackHitbox(); //Agrandamos el hitbox
-        int index = (int)AnimationState.attack;
-        anim.StartAnimation(index); //Se setea la animacion de ataque
+        anim.StartAnimation((int)AnimationState.attack); //Se setea la animacion de ataque
         yield return new WaitForSeconds(anim.GetClipDuration()); //Se espera a que termine la animacion de ataque
         boss.GetComponent<ReactiveTarget>().ReactToHit(1); // Se le baja la vida al boss
         anim.StartAnimation((int)AnimationState.wait); //Se setea la animacion de espera
-        float time = 1.5f;
-        yield return new WaitForSeconds(time); //Se esperan 1.5 segundos para que el boss no este spammeando ataques
+        yield return new WaitForSeconds(1.5f); //Se esperan 1.5 segundos para que el boss no este spammeando ataques
         isAttacking = false;
     }
 

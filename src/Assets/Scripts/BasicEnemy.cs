@@ -82,8 +82,7 @@ public class BasicEnemy : EnemyIA
             isAttacking = false;
             yield break;
         }
-        int index = 1;
-        anim.StartAnimation(index);
+        anim.StartAnimation(1);
         yield return new WaitForSeconds(anim.GetClipDuration());
         AttackHitbox();
         anim.StartAnimation(0);

@@ -91,8 +91,7 @@ public class GolemEnemy : EnemyIA
         {
             isCastingSpell = true;
             aura.Active(true);
-            int index = 1;
-            anim.StartAnimation(index);
+            anim.StartAnimation(1);
         }
 
 

@@ -15,8 +15,7 @@ public class RegeneratingState : BossState // estado de sanacion
     IEnumerator Regenerate()
     {
         if (boss.GetComponent<ReactiveTarget>().EnemyIsDying()) { yield break; }
-        int index = (int)AnimationState.skill;
-        anim.StartAnimation(index);
+        anim.StartAnimation((int)AnimationState.skill);
         yield return new WaitForSeconds(anim.GetClipDuration());
         boss.health += totalHeal;
 

@@ -27,10 +27,8 @@ public partial class SummoningState : BossState //Estado de invocacion
     IEnumerator Skill()
     {
         if (boss.GetComponent<ReactiveTarget>().EnemyIsDying()) { yield break; }
-        int seconds = 2;
-        StartCoroutine(FakeTeleport(seconds));
-        int bossIndex = (int)AnimationState.skill;
-        anim.StartAnimation(bossIndex);
+        StartCoroutine(FakeTeleport(2));
+        anim.StartAnimation((int)AnimationState.skill);
         yield return new WaitForSeconds(anim.GetClipDuration());
         SummonMinions();
         player.ReceiveEffect(auraEffect.slowMultiplier);

@@ -17,11 +17,10 @@ public partial class SummoningState : BossState
             yield break;
         }
 
-        int animIndex = 2;
-        anim.StartAnimation(animIndex); //richiamo l'animazione del boss
+        anim.StartAnimation((int)AnimationState.summon); //richiamo l'animazione del boss
         //attendo che l'animazione termini prima di riportare il boss in stato Idle per iniziare a richiamare i nemici
         yield return new WaitForSeconds(anim.GetClipDuration());
-        anim.StartAnimation(0);
+        anim.StartAnimation((int)AnimationState.wait);
 
         for (int i = 0; i < enemyPool.size; i++)
         {
